@@ -1,0 +1,139 @@
+using NucleoNovaSmartPhone;
+using static NovaSmartPhone.Tests.ServicioPrueba;
+
+namespace NovaSmartPhone.Tests;
+
+/// <summary>
+/// The core's own classes against the web-service stand-in.
+/// </summary>
+public class NucleoTests
+{
+    private static readonly Guid AprenderAConducir = new("c0000000-0000-0000-0000-000000000001");
+    private static readonly Guid Test1 = new("e0000000-0000-0000-0000-000000000001");
+
+    private static NucleoNova Nucleo(MemoriaStorage Storage = null)
+    {
+        NucleoNova n = new NucleoNova(new Dispositivo("id", SO.Android, "14", "Fabricante", "Modelo", 1, "1.0"), Storage ?? new MemoriaStorage());
+        n.GeneraExcepcion = false;
+        Esperar(h => n.DatosCargados += h, n.CargaDatos);
+        return n;
+    }
+
+    private static Selector Selector(NucleoNova n, TipoSelector Tipo, Guid? Id = null)
+    {
+        Selector s = new Selector(n) { GeneraExcepcion = false, TipoSelector = Tipo };
+        if (Id.HasValue)
+            s.Id = Id.Value;
+        Esperar(h => s.DatosCargados += h, s.CargaDatos);
+        Assert.Null(s.LastEx);
+        return s;
+    }
+
+    private static Test Test(NucleoNova n, TipoSelector Tipo, Guid Id, ModoTest Modo = ModoTest.Ayuda)
+    {
+        Test t = new Test(n, Tipo) { GeneraExcepcion = false, Id = Id, ModoTest = Modo };
+        Esperar(h => t.DatosCargados += h, t.CargaDatos);
+        return t;
+    }
+
+    [Fact]
+    public void CargaDatosTraeLasPruebasYElEstadoDelAlumno()
+    {
+        using ServicioPrueba s = new();
+        NucleoNova n = Nucleo();
+
+        Assert.Null(n.LastEx);
+        Assert.NotEqual(long.MaxValue, BaseWS.DiferenciaHora);
+        Assert.Equal(new[] { "Permiso B", "Permiso A", "Permiso AM" }, n.Items.Select(i => i.Nombre));
+        Assert.Equal("Permiso B", n.SelectedText);
+        Assert.Equal("Hay 0 preguntas falladas", n.nErrores);
+        Assert.True(n.TieneIdiomas && n.BotonAleatorias && !n.TieneFamilia);
+        Assert.Equal(WS.AcionesNotificacion.SoloNotificar, n.AcionNotificacion);
+        Assert.Contains("Permiso AM", n.TextoLicenciaPruebas);
+        Assert.DoesNotContain("Permiso A<", n.TextoLicenciaPruebas);
+    }
+
+    [Fact]
+    public void LoginRechazaLaClaveMalaYGuardaLasImagenesConLaBuena()
+    {
+        using ServicioPrueba s = new();
+        MemoriaStorage Storage = new();
+        NucleoNova n = Nucleo(Storage);
+        Login l = new Login(n) { GeneraExcepcion = false, Autoescuela = "centro", Usuario = "lucia", Password = "mala" };
+        Esperar(h => l.DatosCargados += h, l.CargaDatos);
+        Assert.StartsWith("Autoescuela, usuario", l.Warning);
+        Assert.Null(n.mDatosLogin);
+
+        l.Password = "1234";
+        Esperar(h => l.DatosCargados += h, l.CargaDatos);
+        Assert.Equal("centro", n.BBDD);
+        Assert.Equal("2", n.VerPerson);
+        Assert.True(Storage.FileExists("logo_autoescuela.png"));
+    }
+
+    [Fact]
+    public void CadaSelectorListaLoQueDicenLosDatos()
+    {
+        using ServicioPrueba s = new();
+        NucleoNova n = Nucleo();
+
+        List<ItemSeleccion> Colecciones = Selector(n, TipoSelector.Coleccion).SeleccionItems;
+        Assert.Equal(new[] { ("Aprender a conducir", true), ("Preguntas oficiales", false) }, Colecciones.Select(i => (i.Nombre, i.Enabled)));
+        Assert.Equal(new[] { "Test 1", "Test 2" }, Selector(n, TipoSelector.TestColeccion, AprenderAConducir).SeleccionItems.Select(i => i.Nombre));
+        Assert.Equal(new[] { ("Aleatorio de examen", true), ("Señales", false) }, Selector(n, TipoSelector.Aleatorio).SeleccionItems.Select(i => (i.Nombre, i.Enabled)));
+        Assert.False(Selector(n, TipoSelector.Errores).SeleccionItems.Single().Enabled);
+        Assert.Empty(Selector(n, TipoSelector.Repaso).SeleccionItems);
+
+        n.SelectedIndex = 2;
+        Selector Familias = Selector(n, TipoSelector.Familia);
+        Assert.Equal(TipoSelector.Coleccion, Familias.ProximoTipoSelector);
+        Assert.Equal("Normas del ciclomotor", Selector(n, TipoSelector.Coleccion, Familias.SeleccionItems.Single().Id).SeleccionItems.Single().Nombre);
+
+        Idiomas mIdiomas = new Idiomas(n) { GeneraExcepcion = false };
+        Esperar(h => mIdiomas.DatosCargados += h, mIdiomas.CargaDatos);
+        Assert.Equal(new[] { "Español", "English" }, mIdiomas.Resultado.Select(i => i.Nombre));
+    }
+
+    [Fact]
+    public void UnTestTerminadoSeGuardaSeCompartePasaAErroresYARepaso()
+    {
+        using ServicioPrueba s = new();
+        NucleoNova n = Nucleo();
+        Test t = Test(n, TipoSelector.TestColeccion, Test1);
+        Assert.Equal(("Test 1", 4, 3f), (t.Nombre, t.nPreguntas, t.PuntuacionAprobar));
+        t.Preguntas[0].Respondio = 3;
+        t.Preguntas[1].Respondio = 1;
+        t.Preguntas[2].Respondio = 1;
+        t.TiempoEmpleado = "02:10";
+
+        Esperar(h => n.DatosCargados += h, () => t.TestFinalizado(new bool[4]));
+        Assert.Equal(1, n.nPreguntasErrores);
+        Esperar(h => t.ResultadoCompartirCargado += (o, e) => { Assert.Equal("He hecho el test \"Test 1\" con Nova SmartPhone: 2 de 4 correctas, NO APTO", o); h(o, e); }, t.ResultadoCompartir);
+
+        Assert.Equal(("Test 1", 1, false), Selector(n, TipoSelector.TestColeccion, AprenderAConducir).SeleccionItems.Select(i => (i.Nombre, i.Veces, i.Aprobado)).First());
+        Test Errores = Test(n, TipoSelector.Errores, Selector(n, TipoSelector.Errores).SeleccionItems.Single().Id);
+        Assert.Equal(t.Preguntas[2].Id, Errores.Preguntas.Single().Id);
+
+        Selector Repaso = Selector(n, TipoSelector.Repaso);
+        Assert.Equal(("Aprender a conducir", 1), (Repaso.SeleccionItems.Single().Nombre, Repaso.SeleccionItems.Single().Veces));
+        Test Repasado = Test(n, TipoSelector.TestRepaso, Selector(n, TipoSelector.TestRepaso, AprenderAConducir).SeleccionItems.Single().Id, ModoTest.Repaso);
+        Assert.Equal(new[] { 3, 1, 1, 0 }, Repasado.Preguntas.Select(p => p.Respondio));
+        Assert.Equal("02:00", Repasado.TiempoEmpleado);
+    }
+
+    [Fact]
+    public void LasFotosDeUnaPruebaSeListanYSeGuardan()
+    {
+        using ServicioPrueba s = new();
+        MemoriaStorage Storage = new();
+        NucleoNova n = Nucleo(Storage);
+        idImagenesPrueba Ids = new idImagenesPrueba { GeneraExcepcion = false, idPrueba = 1 };
+        Esperar(h => Ids.DatosCargados += h, Ids.CargaDatos);
+        Assert.Equal(3, Ids.idImagenes.Count);
+
+        GetImagenes Imagenes = new GetImagenes { GeneraExcepcion = false, idImagenes = Ids.idImagenes };
+        Esperar(h => Imagenes.DatosCargados += h, Imagenes.CargaDatos);
+        Assert.Equal(3, Imagenes.ImagenesGrabadas);
+        Assert.Equal(412, ((byte[])n.ReadObject(Comun.GuidToFileName(Ids.idImagenes[0]), typeof(byte[]))).Length);
+    }
+}
