@@ -1,5 +1,4 @@
 using System;
-using _NovaSmartPhone;
 using Android.Content;
 using Android.Graphics;
 using Android.Media;
@@ -14,8 +13,8 @@ class AnadirIU
 {
 	public static global::Android.Widget.ImageView Imagen(NucleoNovaSmartPhone.Pregunta mPregunta, int Posicion)
 	{
-		ImagenWeb a = new(NovaActivity.CurrentActivity, mPregunta.UrlImagen, mPregunta.FotoData) { Id = _NucleoAndroid.Resource.Id.imgFoto };
-		int Tam = _NovaSmartPhone.FormMain.CurrentNucleoNova.ValorTamanoImagen;
+		ImagenWeb a = new(NovaActivity.CurrentActivity, mPregunta.UrlImagen, mPregunta.FotoData) { Id = Resource.Id.Imagen };
+		int Tam = FormMain.CurrentNucleoNova.ValorTamanoImagen;
 		global::Android.Widget.FrameLayout.LayoutParams View1 = new(Tam * 4 / 3, Tam);
 		View1.Gravity = global::Android.Views.GravityFlags.CenterHorizontal;
 		a.LayoutParameters = View1;
@@ -123,30 +122,30 @@ class AnadirIU
 		{
 			case EstadoBoton.Nada:
 				MyButton.Text = Comun.LetraTest(Convert.ToInt32((string)MyButton.Tag));
-				MyButton.SetBackgroundResource(_NucleoAndroid.Resource.Drawable.boton_noseleccionado);
+				MyButton.SetBackgroundResource(Resource.Drawable.boton_noseleccionado);
 				break;
 
 			case EstadoBoton.Correcta:
 				MyButton.Text = Comun.LetraTest(Convert.ToInt32((string)MyButton.Tag));
-				MyButton.SetBackgroundResource(_NucleoAndroid.Resource.Drawable.boton_correcta);
+				MyButton.SetBackgroundResource(Resource.Drawable.boton_correcta);
 				break;
 
 			case EstadoBoton.Acertada:
 				MyButton.Text = "";
 
-				MyButton.SetBackgroundResource(_NucleoAndroid.Resource.Drawable.boton_acertada);
+				MyButton.SetBackgroundResource(Resource.Drawable.boton_acertada);
 				break;
 
 			case EstadoBoton.Errada:
 				MyButton.Text = "";
 
-				MyButton.SetBackgroundResource(_NucleoAndroid.Resource.Drawable.boton_erronea);
+				MyButton.SetBackgroundResource(Resource.Drawable.boton_erronea);
 				break;
 
 			case EstadoBoton.Respondido:
 				MyButton.Text = "";
 
-				MyButton.SetBackgroundResource(_NucleoAndroid.Resource.Drawable.boton_respondida);
+				MyButton.SetBackgroundResource(Resource.Drawable.boton_respondida);
 				break;
 
 		}

@@ -57,13 +57,13 @@ public class AndroidStorage : INucleoStorage
 	{
 		DeleteFile(Fichero);
 		
-		var iso = new IsolatedStorageFileStream(Fichero,FileMode.Create);
+		var iso = new IsolatedStorageFileStream(Fichero, FileMode.Create, IsolatedStorageFile.GetUserStoreForApplication());
 		return iso;
 	}
 
 	public Stream ReadStream(string Fichero)
 	{
-		var iso = new IsolatedStorageFileStream(Fichero, FileMode.Open);
+		var iso = new IsolatedStorageFileStream(Fichero, FileMode.Open, IsolatedStorageFile.GetUserStoreForApplication());
 		return iso;
 	}
 

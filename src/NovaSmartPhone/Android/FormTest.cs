@@ -4,7 +4,6 @@ namespace NovaSmartPhone.Android
     using System.Collections.Generic;
     using System.Threading;
     using NucleoNovaSmartPhone;
-    using NucleoSO;
     using AndroidX.Core.View;
     using global::Android;
     using global::Android.Content;

@@ -6,7 +6,6 @@ namespace NovaSmartPhone.Android
     using global::Android.Net;
     using global::Android.OS;
     using global::Android.Runtime;
-    using NucleoSO;
 
     /// <summary>
     /// This screen never stays on the back stack. It opens the main screen and keeps any nova: or
