@@ -413,8 +413,7 @@ namespace NucleoNovaSmartPhone
                 TimerTimeOut = new System.Threading.Timer(TimerTimeOut_Tick);
                 TimerTimeOut.Change(TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(10));
                 Comun.Log("Nova", "InicioV2");
-                // The handler is added on every call and never removed, so repeated loads fire it
-                // several times for one reply.
+                InicioV2Completed -= MyWS_InicioV2Completed;
                 InicioV2Completed += MyWS_InicioV2Completed;
                 InicioV2Async();
             }
@@ -483,6 +482,7 @@ namespace NucleoNovaSmartPhone
             if (e == null || e.Error == null)
             {   
                 IniciaWS(false);
+                NucleoNovaV2Completed -= MyWS_NucleoNovaCompleted;
                 NucleoNovaV2Completed += MyWS_NucleoNovaCompleted;
                 // The last selected test is sent so the server can return the selection it chose.
                 int idPrueba = NucleoStorage.Read("idPrueba", 0);

@@ -442,6 +442,7 @@ namespace NucleoNovaSmartPhone
             InfomaContenedor();
 
             IniciaWS(false);
+            this.ResultadoCompartidoCompleted -= MyWS_ResultadoCompartidoCompleted;
             this.ResultadoCompartidoCompleted += new EventHandler<NucleoNovaSmartPhone.ResultadoCompartidoCompletedEventArgs>(MyWS_ResultadoCompartidoCompleted);
 
             this.ResultadoCompartidoAsync(ContenedorTestFinalizado);

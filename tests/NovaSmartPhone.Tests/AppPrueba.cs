@@ -48,11 +48,11 @@ public sealed class AppPrueba : IDisposable
     }
 
     /// <summary>
-    /// Waits for a screen that holds every one of the texts, and returns it.
+    /// Waits for a screen that holds every one of the texts and no wait dialog, and returns it.
     /// </summary>
     public string Esperar(params string[] Textos)
     {
-        return Esperar(p => Textos.All(p.Contains), string.Join(", ", Textos));
+        return Esperar(p => Textos.All(p.Contains) && !p.Contains("Espere, por favor"), string.Join(", ", Textos));
     }
 
     public string Esperar(Func<string, bool> Condicion, string Que)
@@ -75,6 +75,12 @@ public sealed class AppPrueba : IDisposable
         string l = null;
         Esperar(p => (l = Salida.FindLast(x => x.StartsWith(Comienzo))) != null, Comienzo);
         return l;
+    }
+
+    public int Lineas(string Comienzo)
+    {
+        lock (Salida)
+            return Salida.Count(l => l.StartsWith(Comienzo));
     }
 
     public void Orden(string Orden)
