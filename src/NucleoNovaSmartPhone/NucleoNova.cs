@@ -857,10 +857,10 @@ namespace NucleoNovaSmartPhone
                 return;
             }
             // Each collection loads on its own; the counters let ColeccionFinalizado wait for the
-            // last one.
+            // last one, counted before any can answer.
+            nColecciones = mSelector.SeleccionItems.Count;
             foreach (ItemSeleccion item in mSelector.SeleccionItems)
             {
-                nColecciones++;
                 dSelector mTestSelector = new dSelector(NucleoNova);
                 mTestSelector.GeneraExcepcion = false;
                 mTestSelector.Id = item.Id;
@@ -873,6 +873,8 @@ namespace NucleoNovaSmartPhone
 
         private void mSelectorTest_DatosCargados(object sender, EventArgs e)
         {
+            // Answers arrive on their own threads, one at a time through here.
+            lock (ListaTest) {
             nColeccionesCargadas++;
             Selector mSelector = (Selector)sender;
             if (mSelector.LastEx != null)
@@ -883,6 +885,7 @@ namespace NucleoNovaSmartPhone
             {   ListaTest.Add(item.Id);
             }
             ColeccionFinalizado();
+            }
         }
 
         private void ColeccionFinalizado()

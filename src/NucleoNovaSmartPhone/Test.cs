@@ -243,8 +243,7 @@ namespace NucleoNovaSmartPhone
             if (!(ReadContenedor()))
             {
                 IniciaWS(false);
-                // The handler is added on every call, so calling CargaDatos twice on the same
-                // object runs MyWS_TestCompleted twice per reply.
+                this.TestV2Completed -= MyWS_TestCompleted;
                 this.TestV2Completed += new EventHandler<NucleoNovaSmartPhone.TestV2CompletedEventArgs>(MyWS_TestCompleted);
                 this.TestV2Async(Id, TipoTest, ConFotoData, NucleoNova.BBDD, NucleoNova.idAlumno);
 

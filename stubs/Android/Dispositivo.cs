@@ -42,6 +42,11 @@ namespace Android.Emulacion
         private static Activity Arriba => Pila.LastOrDefault();
 
         /// <summary>
+        /// A dialog shows over its own activity only.
+        /// </summary>
+        private static List<Dialog> DialogosArriba => Dialogos.FindAll(d => d.Contexto == Arriba);
+
+        /// <summary>
         /// Switches the device on with the app and its data folder, launches the MainLauncher
         /// activity (with Enlace as the Intent's Data) and runs the UI thread until quit.
         /// </summary>
@@ -73,9 +78,13 @@ namespace Android.Emulacion
             }
         }
 
+        /// <summary>
+        /// Outside a switched-on device (the Android library on its own) there is no UI thread to
+        /// wait for, and the work is done at once.
+        /// </summary>
         internal static void EnHiloUi(Action Accion)
         {
-            if (Thread.CurrentThread == HiloUi)
+            if (HiloUi == null || Thread.CurrentThread == HiloUi)
                 Accion();
             else
                 Cola.Add(Accion);
@@ -83,7 +92,10 @@ namespace Android.Emulacion
 
         internal static void Despues(Action Accion)
         {
-            Cola.Add(Accion);
+            if (HiloUi == null)
+                Accion();
+            else
+                Cola.Add(Accion);
         }
 
         /// <summary>
@@ -171,7 +183,7 @@ namespace Android.Emulacion
             StringBuilder s = new StringBuilder("=== " + (Arriba?.GetType().Name ?? "(ninguna aplicación)") + "\n");
             foreach (string l in Lineas(Arriba?.Contenido))
                 s.Append(l + "\n");
-            foreach (Dialog d in Dialogos)
+            foreach (Dialog d in DialogosArriba)
                 s.Append("--- " + d.Titulo + "\n" + d.Mensaje + "\n" + string.Concat(d.Botones.Select(b => "[" + b.Texto + "] ")) + "\n");
             s.Append("===");
             if (s.ToString() != UltimaPantalla)
@@ -197,7 +209,7 @@ namespace Android.Emulacion
             string[] p = Orden.Split(' ', 2);
             string Resto = p.Length > 1 ? p[1] : "";
             Activity a = Arriba;
-            if (Dialogos.Count > 0 && (p[0] == "row" || p[0] == "type" || p[0] == "swipe"))
+            if (DialogosArriba.Count > 0 && (p[0] == "row" || p[0] == "type" || p[0] == "swipe"))
             {
                 Console.WriteLine(">> hay un diálogo delante");
                 return;
@@ -218,7 +230,7 @@ namespace Android.Emulacion
                     Deslizar(a, Resto == "left");
                     break;
                 case "back":
-                    Dialog d = Dialogos.LastOrDefault();
+                    Dialog d = DialogosArriba.LastOrDefault();
                     if (d != null)
                     {
                         if (d.Cancelable)
@@ -246,7 +258,7 @@ namespace Android.Emulacion
         /// </summary>
         private static void Tocar(Activity a, string Objetivo)
         {
-            Dialog d = Dialogos.LastOrDefault();
+            Dialog d = DialogosArriba.LastOrDefault();
             if (d != null)
             {
                 foreach (var b in d.Botones.Where(b => b.Texto == Objetivo))

@@ -89,7 +89,8 @@ public class Servicio : ServicioSoap
 
     /// <summary>
     /// Id is the prueba (as a Guid) for the first level, else the item chosen one level up;
-    /// Enabled is whether the student's prueba is licensed, and a non-free item stays disabled.
+    /// Enabled is whether the student's prueba is licensed, a non-free item stays disabled and a
+    /// non-free collection shows no tests.
     /// </summary>
     public Task<ContenedorSelector> SelectoresV2Async(WS.TipoSelector TipoSelector, Guid Id, bool Enabled, string BBDD, Guid idAlumno)
     {
@@ -102,8 +103,8 @@ public class Servicio : ServicioSoap
                 .Select(f => Item(f.Id, f.Nombre, new List<Resultado>(), Enabled)),
             WS.TipoSelector.Coleccion => Datos.Colecciones.Where(c => prueba == 0 ? c.Familia == Id : c.Prueba == prueba)
                 .Select(c => Item(c.Id, c.Nombre, De(r => r.TipoTest == TipoTest.Coleccion && Origen(r).Id == c.Id), Enabled && c.Libre)),
-            WS.TipoSelector.TestColeccion => Datos.Tests.Where(t => t.Coleccion == Id)
-                .Select(t => Item(t.Id, t.Nombre, De(r => r.Test == t.Id), Enabled && Datos.Colecciones.Find(c => c.Id == Id).Libre)),
+            WS.TipoSelector.TestColeccion => Datos.Tests.Where(t => t.Coleccion == Id && Datos.Colecciones.Find(c => c.Id == Id).Libre)
+                .Select(t => Item(t.Id, t.Nombre, De(r => r.Test == t.Id), Enabled)),
             WS.TipoSelector.Aleatorio => Datos.Plantillas.Where(p => p.Prueba == prueba)
                 .Select(p => Item(p.Id, p.Nombre, De(r => r.Test == p.Id), Enabled && p.Libre)),
             WS.TipoSelector.Errores => new[] { Item(Id, "Preguntas falladas", De(r => r.Test == Id), Datos.Falladas(Alumno(BBDD, idAlumno), prueba).Count > 0) },

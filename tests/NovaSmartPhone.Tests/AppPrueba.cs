@@ -28,6 +28,18 @@ public sealed class AppPrueba : IDisposable
         Proceso.BeginOutputReadLine();
     }
 
+    /// <summary>
+    /// Started on a new device, its main screen loaded and the service's notification read.
+    /// </summary>
+    public static AppPrueba Iniciar(ServicioPrueba Servicio)
+    {
+        AppPrueba App = new(Servicio);
+        App.Esperar("[lbPrueba] TextView \"Permiso B\"", "[Aceptar]");
+        App.Orden("tap Aceptar");
+        App.Esperar(p => !p.Contains("[Aceptar]"), "la pantalla principal");
+        return App;
+    }
+
     private void Linea(string l)
     {
         if (l == null)

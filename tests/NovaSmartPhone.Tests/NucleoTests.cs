@@ -136,4 +136,57 @@ public class NucleoTests
         Assert.Equal(3, Imagenes.ImagenesGrabadas);
         Assert.Equal(412, ((byte[])n.ReadObject(Comun.GuidToFileName(Ids.idImagenes[0]), typeof(byte[]))).Length);
     }
+
+    [Fact]
+    public void SinServicioSeUsaLaCopiaDescargadaYSinDescargasSeAvisa()
+    {
+        using ServicioPrueba s = new();
+        MemoriaStorage Storage = new();
+        Nucleo(Storage);
+        s.Parar();
+
+        BaseWS.DiferenciaHora = long.MaxValue;
+        NucleoNova SinDescargas = Nucleo(Storage);
+        Assert.True(Comun.EsErrorComunicaciones(SinDescargas.LastEx));
+        Assert.True(SinDescargas.OnLine);
+
+        // Prueba 3 downloaded, the selected prueba 1 not: the copy opens on prueba 3.
+        Storage.Write("Prueba3", true);
+        foreach (bool InicioRespondido in new[] { false, true })
+        {
+            BaseWS.DiferenciaHora = InicioRespondido ? 0 : long.MaxValue;
+            NucleoNova n = new NucleoNova(new Dispositivo("id", SO.Android, "14", "F", "M", 1, "1.0"), Storage) { GeneraExcepcion = false };
+            n.CargaDatos();
+            Assert.True(SpinWait.SpinUntil(() => !n.OnLine && n.LastEx == null && n.Items.Count == 3, 20000));
+            Assert.Equal("Permiso AM", n.SelectedText);
+            Assert.Equal(new[] { false, false, true }, n.Items.Select(i => i.Enabled));
+            Assert.Equal(" ", n.nErrores);
+        }
+    }
+
+    [Fact]
+    public void LaColaGuardaCadaResultadoYSeVaciaAlEnviarlos()
+    {
+        using ServicioPrueba s = new();
+        MemoriaStorage Storage = new();
+        NucleoNova n = Nucleo(Storage);
+        Test t = Test(n, TipoSelector.TestColeccion, Test1);
+        t.Preguntas[0].Respondio = 1;
+        t.TestFinalizado(new bool[4]);
+        Assert.True(SpinWait.SpinUntil(() => s.Datos.Registro.Resultados.Count == 1, 20000));
+
+        n.OnLine = false;
+        t.TestFinalizado(new bool[4]);
+        t.TestFinalizado(new bool[4]);
+        string[] Cola = Storage.Read("TestFinalizadoPendientes", "").Split('|');
+        Assert.Equal(3, Cola.Length);
+        Assert.Equal("", Cola[2]);
+        Assert.True(Storage.FileExists(Cola[0]) && Storage.FileExists(Cola[1]));
+
+        n.OnLine = true;
+        n.TestFinalizadosPendientes();
+        Assert.True(SpinWait.SpinUntil(() => Storage.Read("TestFinalizadoPendientes", "x") == "", 20000));
+        Assert.False(Storage.FileExists(Cola[0]) || Storage.FileExists(Cola[1]));
+        Assert.Equal(3, s.Datos.Registro.Resultados.Count);
+    }
 }

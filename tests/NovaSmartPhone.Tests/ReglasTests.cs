@@ -58,4 +58,59 @@ public class ReglasTests
         Assert.Equal(EstadoBoton.Correcta, SinContestar.Estado(3));
         Assert.True(SinContestar.Bloquedo);
     }
+
+    private static NucleoNova Nucleo(MemoriaStorage Storage)
+    {
+        NucleoNova n = new NucleoNova(new Dispositivo("id", SO.Android, "14", "F", "M", 1, "1.0"), Storage);
+        n.Items.Add(new ItemPrueba(1, "Permiso B", true));
+        n.Items.Add(new ItemPrueba(2, "Permiso A", false));
+        return n;
+    }
+
+    [Fact]
+    public void UnEnlaceDaElTestDeUnaPruebaConLicencia()
+    {
+        NucleoNova n = Nucleo(new MemoriaStorage());
+        Assert.Equal(new Guid("e0000000-0000-0000-0000-000000000001"), n.TestDirecto("e00000000000000000000000000000011"));
+        Assert.Null(n.TestDirecto("e0000000"));
+        Assert.Equal(NucleoNovaSmartPhone.Utils.Literales.NoLicencia, Assert.Throws<Exception>(() => n.TestDirecto("e00000000000000000000000000000012")).Message);
+    }
+
+    [Fact]
+    public void LosTextosDeLicenciaListanLoComprado()
+    {
+        NucleoNova n = Nucleo(new MemoriaStorage());
+        n.AddTextoLicencia = "Versión de prueba$\nsin compras";
+        Assert.Equal("Versión de prueba<br>sin compras<br>", n.TextoLicencia);
+        Assert.Equal("<b>pruebas con licencia:</b><br/>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Permiso B", n.TextoLicenciaPruebas);
+
+        n.PruebaCompra(2);
+        Assert.Equal("<b>pruebas adquiridas por pago seguro :</b><br/>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Permiso A<br/>", n.TextoLicencia);
+        n.SetPreproduccion(true);
+        try
+        {
+            Assert.EndsWith("<br/><br/>Servidor de preproducción", n.TextoLicencia);
+        }
+        finally
+        {
+            n.SetPreproduccion(false);
+        }
+    }
+
+    [Fact]
+    public void LosAjustesSeGuardanYSeLeenConSusValoresPorDefecto()
+    {
+        MemoriaStorage Storage = new();
+        NucleoNova n = Nucleo(Storage);
+        n.CfgValoresTamanoTexto(10, 20, 30);
+        Assert.Equal((Tamano.Mediano, 20, 1), (n.TamanoTexto, n.ValorTamanoText, n.idIdioma));
+        n.TamanoTexto = Tamano.Grande;
+        n.idIdioma = 2;
+        n.VerPerson = "";
+        n.SelectedIndex = 1;
+
+        NucleoNova Otro = Nucleo(Storage);
+        Assert.Equal((Tamano.Grande, 2, "0", 2), (Otro.TamanoTexto, Otro.idIdioma, Otro.VerPerson, Storage.Read("idPrueba", 0)));
+        Assert.Equal(new[] { false, true }, n.Items.Select(i => i.Checked));
+    }
 }

@@ -49,7 +49,7 @@ public class TestAppTests
     public void ElegirPruebaRechazaLaQueNoTieneLicenciaYCambiaALaOtra()
     {
         using ServicioPrueba s = new();
-        using AppPrueba App = new(s);
+        using AppPrueba App = AppPrueba.Iniciar(s);
         App.Esperar(Principal);
         App.Orden("tap BtnPrueba");
         App.Esperar("fila 0: [Image] ImageView {selector_icon_selecionado} | [Mail] TextView \"Permiso B\"", "fila 1: [Image] ImageView | [Mail] TextView \"Permiso A\"");
@@ -67,7 +67,7 @@ public class TestAppTests
     public void ElegirIdiomaCambiaElIdiomaDeLosDatos()
     {
         using ServicioPrueba s = new();
-        using AppPrueba App = new(s);
+        using AppPrueba App = AppPrueba.Iniciar(s);
         App.Esperar(Principal);
         App.Orden("tap BtnIdioma");
         App.Esperar("fila 0: [Image] ImageView {selector_icon_selecionado} | [Mail] TextView \"Español\"", "fila 1: [Image] ImageView | [Mail] TextView \"English\"");
@@ -79,7 +79,7 @@ public class TestAppTests
     public void CadaSelectorLlevaAlSiguienteNivelOAlTestYPideLicencia()
     {
         using ServicioPrueba s = new();
-        using AppPrueba App = new(s);
+        using AppPrueba App = AppPrueba.Iniciar(s);
         App.Esperar(Principal);
         App.Orden("tap BtnColeccion");
         App.Esperar("fila 1: [Mail] TextView \"Preguntas oficiales\"");
@@ -116,7 +116,7 @@ public class TestAppTests
     public void ErroresYRepasoAbrenLoQueYaSeHizo()
     {
         using ServicioPrueba s = new();
-        using AppPrueba App = new(s);
+        using AppPrueba App = AppPrueba.Iniciar(s);
         TerminarTest1(App);
         App.Orden("tap BtlFinalizar");
         App.Esperar("[BtnErrores]");
@@ -140,7 +140,7 @@ public class TestAppTests
     public void HacerUnTestEnModoAyuda()
     {
         using ServicioPrueba s = new();
-        using AppPrueba App = new(s);
+        using AppPrueba App = AppPrueba.Iniciar(s);
         AbrirTest(App, 0);
         App.Esperar("[Tiempo] TextView \"00:01\"");
         App.Orden("tap Boton3");
@@ -175,7 +175,7 @@ public class TestAppTests
     public void TerminarMuestraElResultadoDejaRepasarYCuentaLosErrores()
     {
         using ServicioPrueba s = new();
-        using AppPrueba App = new(s);
+        using AppPrueba App = AppPrueba.Iniciar(s);
         TerminarTest1(App);
         string p = App.Esperar("[ResponseText] TextView \"Suspenso\"");
         Assert.Contains("[ResponseA] TextView \"1\"\n", p);
@@ -197,7 +197,7 @@ public class TestAppTests
     public void CompartirEnviaElTextoDelServicioUnaVezPorCanal()
     {
         using ServicioPrueba s = new();
-        using AppPrueba App = new(s);
+        using AppPrueba App = AppPrueba.Iniciar(s);
         TerminarTest1(App);
         const string Texto = "He hecho el test \"Test 1\" con Nova SmartPhone: 1 de 4 correctas, NO APTO";
         App.Orden("tap BtlCompartir");
