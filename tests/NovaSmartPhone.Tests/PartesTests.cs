@@ -97,16 +97,7 @@ public class PartesTests
         {
             string p = App.Esperar(Principal, "[lbConexion] TextView \"" + Literales.EntradaModoOffLine.Replace("\n", "\\n") + "\"");
             Assert.DoesNotContain("[BtnRepaso]", p);
-            App.Orden("tap BtnColeccion");
-            App.Esperar("fila 0: [Mail] TextView \"Aprender a conducir\"");
-            App.Orden("row 0");
-            App.Esperar("=== FormSubSelector", "[Mail] TextView \"Test 1\" | [SubMail] TextView \" \"");
-            App.Orden("row 0");
-            App.Esperar("¿Quieres hacer el test en modo examen?");
-            App.Orden("tap No");
-            App.Esperar("\"Pregunta 1\"", "[Aceptar]");
-            App.Orden("tap Aceptar");
-            App.Esperar(p => p.Contains("\"Pregunta 1\"") && !p.Contains("[Aceptar]"), "la pregunta 1");
+            TestAppTests.AbrirTest(App, 0);
             App.Orden("tap Boton1");
             App.Esperar("[Boton1] Button {boton_erronea}");
             // The photo comes from the download.
