@@ -248,7 +248,7 @@ namespace Android.OS
 
     public static class Build
     {
-        public const string Manufacturer = "Nova";
+        public const string Manufacturer = "Stand-in";
         public const string Model = "Dispositivo de texto";
 
         public static class VERSION
