@@ -319,10 +319,8 @@ namespace Android.App
     {
         public IntentFilterAttribute(string[] actions)
         {
-            Actions = actions;
         }
 
-        public string[] Actions { get; }
         public string DataScheme { get; set; }
         public string[] Categories { get; set; }
     }

@@ -4,20 +4,16 @@ namespace Java.Lang
 {
     public class Object : System.IDisposable
     {
-        internal object Valor;
-
         public void Dispose()
         {
         }
 
+        /// <summary>
+        /// A Java Integer in Android; nothing here reads its value.
+        /// </summary>
         public static implicit operator Object(int Valor)
         {
-            return new Object { Valor = Valor };
-        }
-
-        public override string ToString()
-        {
-            return Valor?.ToString() ?? base.ToString();
+            return new Object();
         }
     }
 }

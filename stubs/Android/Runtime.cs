@@ -92,8 +92,6 @@ namespace Android.Net
             return new Uri(Texto);
         }
 
-        public string Scheme => Texto.Contains(':') ? Texto.Substring(0, Texto.IndexOf(':')) : null;
-
         public string SchemeSpecificPart => Texto.Substring(Texto.IndexOf(':') + 1);
 
         public override string ToString()

@@ -58,12 +58,7 @@ namespace Android.Views
     {
         public KeyEvent(KeyEventActions action, Keycode code)
         {
-            Action = action;
-            KeyCode = code;
         }
-
-        public KeyEventActions Action { get; }
-        public Keycode KeyCode { get; }
     }
 
     public class Window
@@ -81,12 +76,11 @@ namespace Android.Views
         private float X, Y;
 
         public MotionEventActions Action { get; private set; }
-        public long DownTime { get; private set; }
         public long EventTime { get; private set; }
 
         public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState)
         {
-            return new MotionEvent { DownTime = downTime, EventTime = eventTime, Action = action, X = x, Y = y };
+            return new MotionEvent { EventTime = eventTime, Action = action, X = x, Y = y };
         }
 
         public float GetX() => X;
@@ -116,14 +110,6 @@ namespace Android.Views
             Context = context;
         }
 
-        public View(Context context, IAttributeSet attrs) : this(context)
-        {
-        }
-
-        public View(Context context, IAttributeSet attrs, int defStyle) : this(context)
-        {
-        }
-
         public Context Context { get; }
         public int Id { get; set; } = -1;
         public object Tag { get; set; }
@@ -131,7 +117,6 @@ namespace Android.Views
         public bool Enabled { get; set; } = true;
         public bool Clickable { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
-        public ViewGroup Parent { get; internal set; }
 
         public event EventHandler Click;
         public event EventHandler<TouchEventArgs> Touch;
@@ -221,14 +206,6 @@ namespace Android.Views
         {
         }
 
-        public ViewGroup(Context context, IAttributeSet attrs) : base(context)
-        {
-        }
-
-        public ViewGroup(Context context, IAttributeSet attrs, int defStyle) : base(context)
-        {
-        }
-
         public int ChildCount => Hijos.Count;
 
         public View GetChildAt(int index) => Hijos[index];
@@ -237,7 +214,6 @@ namespace Android.Views
         {
             if (child == null)
                 throw new ArgumentException("Cannot add a null child view to a ViewGroup");
-            child.Parent = this;
             Hijos.Add(child);
         }
 
@@ -250,8 +226,7 @@ namespace Android.Views
 
         public void RemoveView(View view)
         {
-            if (view != null && Hijos.Remove(view))
-                view.Parent = null;
+            Hijos.Remove(view);
         }
 
         public void RemoveAllViews()

@@ -37,11 +37,6 @@ namespace Android.Graphics
     {
         internal int Ancho, Alto;
         public int ByteCount { get; internal set; }
-
-        public void Recycle()
-        {
-            ByteCount = 0;
-        }
     }
 
     public static class BitmapFactory
@@ -168,7 +163,7 @@ namespace Android.Widget
 
         internal override string Describir()
         {
-            return Cabecera() + (Imagen != null && Imagen.ByteCount > 0 ? " imagen " + Imagen.Ancho + "x" + Imagen.Alto + ", " + Imagen.ByteCount + " bytes" : "");
+            return Cabecera() + (Imagen != null ? " imagen " + Imagen.Ancho + "x" + Imagen.Alto + ", " + Imagen.ByteCount + " bytes" : "");
         }
     }
 
@@ -200,14 +195,6 @@ namespace Android.Widget
     public class FrameLayout : ViewGroup
     {
         public FrameLayout(Context context) : base(context)
-        {
-        }
-
-        public FrameLayout(Context context, IAttributeSet attrs) : base(context)
-        {
-        }
-
-        public FrameLayout(Context context, IAttributeSet attrs, int defStyle) : base(context)
         {
         }
 
@@ -324,18 +311,12 @@ namespace Android.Widget
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+            public ItemClickEventArgs(int position)
             {
-                Parent = parent;
-                View = view;
                 Position = position;
-                Id = id;
             }
 
-            public AdapterView Parent { get; }
-            public View View { get; }
             public int Position { get; }
-            public long Id { get; }
         }
     }
 
@@ -354,7 +335,7 @@ namespace Android.Widget
 
         internal void Pulsar(int Posicion)
         {
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this, Adapter.GetView(Posicion, null, this), Posicion, Adapter.GetItemId(Posicion)));
+            ItemClick?.Invoke(this, new ItemClickEventArgs(Posicion));
         }
 
         internal override string Describir()
