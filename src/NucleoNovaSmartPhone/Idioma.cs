@@ -25,6 +25,7 @@ namespace NucleoNovaSmartPhone
 
             IniciaWS(false);
 
+            SelectoresIdiomasCompleted -= MyWS_SelectoresIdiomasCompleted;
             SelectoresIdiomasCompleted += new EventHandler<SelectoresIdiomasCompletedEventArgs>(MyWS_SelectoresIdiomasCompleted);
             // SelectedItem must already be set, or this line throws before any request is made.
             SelectoresIdiomasAsync(NucleoNova.idAlumno, NucleoNova.SelectedItem.Id, NucleoNova.BBDD);

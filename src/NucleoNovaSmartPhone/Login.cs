@@ -54,6 +54,7 @@ namespace NucleoNovaSmartPhone
                 TimerTimeOut = new Timer(TimerTimeOut_Tick);
                 TimerTimeOut.Change(TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(10));
                 Comun.Log("Nova", "InicioV2");
+                InicioV2Completed -= MyWS_InicioV2Completed;
                 InicioV2Completed += new EventHandler<InicioV2CompletedEventArgs>(MyWS_InicioV2Completed);
                 InicioV2Async();
             }
@@ -63,7 +64,7 @@ namespace NucleoNovaSmartPhone
         private void TimerTimeOut_Tick(object state)
         {
             CurrentWS.Abort();
-            if (TimerTimeOut != null) TimerTimeOut.Dispose();
+            TimerTimeOut?.Dispose();
             TimerTimeOut = null;
         }
         /// <summary>
@@ -72,7 +73,7 @@ namespace NucleoNovaSmartPhone
         /// </summary>
         private void MyWS_InicioV2Completed(object sender, InicioV2CompletedEventArgs e)
         {
-            if (TimerTimeOut != null) TimerTimeOut.Dispose();
+            TimerTimeOut?.Dispose();
             TimerTimeOut = null;
 
             // When TratamientoExcepcion returns false, nothing is raised here, so DatosCargados is
@@ -83,6 +84,7 @@ namespace NucleoNovaSmartPhone
             {
                 IniciaWS(false);
                 Comun.Log("Nova", "LoginV2");
+                LoginV2Completed -= MyWS_LoginCompleted;
                 LoginV2Completed += new EventHandler<LoginV2CompletedEventArgs>(MyWS_LoginCompleted);
                 LoginV2Async(Autoescuela, Usuario, Password, mTipoNovaLogin, NucleoNova.VerPerson, false);
                 
@@ -121,10 +123,6 @@ namespace NucleoNovaSmartPhone
         }
 
 
-        /// <summary>
-        /// The handler is added again on every CargaDatos, so reusing one instance stacks handlers
-        /// and each reply is processed more than once.
-        /// </summary>
         private void MyWS_LoginCompleted(object sender, LoginV2CompletedEventArgs e)
         {
             if (TratamientoExcepcion(e.Error, null))

@@ -35,6 +35,7 @@ namespace NucleoNovaSmartPhone
             IniciaWS(false);
             GeneraExcepcion = false;
 
+            CambiaContraCompleted -= MyWS_CambiaContraCompleted;
             CambiaContraCompleted += new EventHandler<CambiaContraCompletedEventArgs>(MyWS_CambiaContraCompleted);
             // Nueva and Nueva2 are both sent as they are; comparing them is left to the service.
             CambiaContraAsync(NucleoNova.mDatosLogin.Autoescuela, NucleoNova.mDatosLogin.Usuario, NucleoNova.mDatosLogin.Password, Nueva, Nueva2);

@@ -424,13 +424,11 @@ namespace NucleoNovaSmartPhone
         private System.Threading.Timer TimerTimeOut;
         /// <summary>
         /// Runs on a thread-pool thread, so it can race with MyWS_InicioV2Completed disposing the
-        /// same timer.
+        /// same timer; each reads the field once.
         /// </summary>
         private void TimerTimeOut_Tick(object state)
         {   CurrentWS.Abort();
-            if (TimerTimeOut != null)
-            {   TimerTimeOut.Dispose();
-            }
+            TimerTimeOut?.Dispose();
             TimerTimeOut = null;
         }
 
@@ -465,9 +463,7 @@ namespace NucleoNovaSmartPhone
         /// </summary>
         private void MyWS_InicioV2Completed(object server, InicioV2CompletedEventArgs e)
         {
-            if (TimerTimeOut != null)
-            {   TimerTimeOut.Dispose();
-            }
+            TimerTimeOut?.Dispose();
             TimerTimeOut = null;
 
             // On an unhandled error the saved copy is used only when no retry is pending and some
@@ -812,6 +808,7 @@ namespace NucleoNovaSmartPhone
 
         public void Descarga()
         {   ListaTest = new List<Guid>();
+            Cancelar = false;
             // The downloaded mark is cleared first, so a failed or cancelled download leaves the
             // test unavailable offline.
             NucleoNova.NucleoStorage.Write("Prueba" + NucleoNova.SelectedItem.Id.ToString(), false);
@@ -869,6 +866,8 @@ namespace NucleoNovaSmartPhone
                 mTestSelector.Fichero = Comun.GuidToFileName(item.Id);
                 mTestSelector.CargaDatos();
             }
+            if (nColecciones == 0)
+                ColeccionFinalizado();
         }
 
         private void mSelectorTest_DatosCargados(object sender, EventArgs e)
@@ -878,7 +877,9 @@ namespace NucleoNovaSmartPhone
             nColeccionesCargadas++;
             Selector mSelector = (Selector)sender;
             if (mSelector.LastEx != null)
-            {   Cancelado();
+            {   // The collections that answer later find Cancelar set and download nothing.
+                Cancelar = true;
+                Cancelado();
                 return;
             }
             foreach (ItemSeleccion item in mSelector.SeleccionItems)
@@ -890,8 +891,8 @@ namespace NucleoNovaSmartPhone
 
         private void ColeccionFinalizado()
         {
-            // Waits until every collection has answered; a collection with zero collections never
-            // reaches this point.
+            // Waits until every collection has answered; with no collections at all it runs at
+            // once.
             if (nColecciones != nColeccionesCargadas)
                 return;
 

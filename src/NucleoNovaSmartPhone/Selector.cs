@@ -118,6 +118,7 @@ namespace NucleoNovaSmartPhone
             {
                 IniciaWS(false);
 
+                SelectoresV2Completed -= MyWS_SelectoresCompleted;
                 SelectoresV2Completed += new EventHandler<SelectoresV2CompletedEventArgs>(MyWS_SelectoresCompleted);
                 SelectoresV2Async((WS.TipoSelector)TipoSelector, Id, NucleoNova.SelectedItem.Enabled, NucleoNova.BBDD, NucleoNova.idAlumno);
             }

@@ -533,6 +533,7 @@ namespace NucleoNovaSmartPhone
 			else
 			{
 				IniciaWS(false);
+				this.TestFinalizadoV2Completed -= MyWS_TestFinalizadoCompleted;
 				this.TestFinalizadoV2Completed += new EventHandler<NucleoNovaSmartPhone.TestFinalizadoV2CompletedEventArgs>(MyWS_TestFinalizadoCompleted);
 
 				this.TestFinalizadoV2Async(mContenedorTestFinalizadoV2, NucleoNova.BBDD, NucleoNova.idAlumno,null);
@@ -549,14 +550,15 @@ namespace NucleoNovaSmartPhone
 			if (this.Autentificado)
 			{
 				IniciaWS(false);
+				this.TestFinalizadoV2Completed -= MyWS_TestFinalizadoCompleted;
 				this.TestFinalizadoV2Completed += new EventHandler<NucleoNovaSmartPhone.TestFinalizadoV2CompletedEventArgs>(MyWS_TestFinalizadoCompleted);
 
 				this.TestFinalizadoV2Async(ContenedorTestFinalizadoV2, NucleoNova.BBDD, NucleoNova.idAlumno,TestFinalizadoFichero);
 			}
-			else
+			else if (string.IsNullOrEmpty(TestFinalizadoFichero))
 			{
-				// Not authenticated: saved again under a new file name, while the old file and its
-				// list entry stay.
+				// Not authenticated: a result not yet queued is queued; a queued one keeps its file
+				// and list entry.
 				GrabaContenidos(ContenedorTestFinalizadoV2);
 			}
 
@@ -564,7 +566,7 @@ namespace NucleoNovaSmartPhone
 
         /// <summary>
         /// Communication errors get one retry (ReintentosTestFinalizado starts at 1), then the
-        /// result is queued; any other error is rethrown.
+        /// result is queued (a queued one stays queued); any other error goes to TratamientoExcepcion.
         /// </summary>
         private void MyWS_TestFinalizadoCompleted(object server, TestFinalizadoV2CompletedEventArgs e)
         {
@@ -576,18 +578,20 @@ namespace NucleoNovaSmartPhone
 					{
 						// nº intentos =2
 						ReintentosTestFinalizado--;
-						// The retry goes straight to CurrentWS, not through the event path, and
-						// resends mContenedorTestFinalizadoV2, not a queued container being
-						// resent.
-						this.CurrentWS.TestFinalizadoV2Async(mContenedorTestFinalizadoV2, NucleoNova.BBDD, NucleoNova.idAlumno);
+						// The retry goes through the event path again, with the queued container
+						// when the failed send was a resend.
+						if (!string.IsNullOrEmpty(e.TestFinalizadoFichero))
+							TestFinalizadoReadContenedor(e.TestFinalizadoFichero);
+						else
+							this.TestFinalizadoV2Async(mContenedorTestFinalizadoV2, NucleoNova.BBDD, NucleoNova.idAlumno, null);
 					}
-					else
+					else if (string.IsNullOrEmpty(e.TestFinalizadoFichero))
 					{
 						GrabaContenidos(mContenedorTestFinalizadoV2);
 					}
 				}
 				else
-					throw e.Error;
+					TratamientoExcepcion(e.Error);
 			}
 			else
 			{
@@ -637,9 +641,9 @@ namespace NucleoNovaSmartPhone
                 // In case of error, return the result with the exception and let the caller handle it
                 if (this.TestFinalizadoV2Completed != null)
                 {
-                    // On failure the file name is null, so a failed resend never deletes its queue
-                    // entry.
-                    this.TestFinalizadoV2Completed(this, new TestFinalizadoV2CompletedEventArgs(0, ex, null));
+                    // A failed resend keeps its file name, so it can be retried; only success deletes
+                    // its queue entry.
+                    this.TestFinalizadoV2Completed(this, new TestFinalizadoV2CompletedEventArgs(0, ex, TestFinalizadoFichero));
                 }
             }
         }

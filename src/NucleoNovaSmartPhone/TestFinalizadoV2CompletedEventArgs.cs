@@ -3,8 +3,8 @@ using System;
 namespace NucleoNovaSmartPhone
 {
     /// <summary>
-    /// Reply to a finished-test send; TestFinalizadoFichero names the queue file to delete on
-    /// success and is null for a live send or on error.
+    /// Reply to a finished-test send; TestFinalizadoFichero names the queue file of a resend (to
+    /// delete on success) and is null for a live send.
     /// </summary>
     public class TestFinalizadoV2CompletedEventArgs : EventArgs
     {

@@ -220,7 +220,11 @@ namespace Android.Emulacion
                     Tocar(a, Resto);
                     break;
                 case "row":
-                    Visibles(a?.Contenido).OfType<ListView>().First().Pulsar(int.Parse(Resto));
+                    ListView Lista = Visibles(a?.Contenido).OfType<ListView>().FirstOrDefault();
+                    if (Lista == null)
+                        Console.WriteLine(">> no hay ninguna lista");
+                    else
+                        Lista.Pulsar(int.Parse(Resto));
                     break;
                 case "type":
                     string[] c = Resto.Split(' ', 2);

@@ -1,11 +1,15 @@
 // Stand-in for Mono.Android's Java.Lang.Object (part of stubs/Android): the base of every
-// Android object; Dispose lets go of the managed wrapper only, so the object itself stays.
+// Android object; Dispose lets go of the managed wrapper only: the object itself stays, and what is
+// read through the disposed wrapper throws.
 namespace Java.Lang
 {
     public class Object : System.IDisposable
     {
+        protected bool Liberado;
+
         public void Dispose()
         {
+            Liberado = true;
         }
 
         /// <summary>

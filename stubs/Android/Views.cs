@@ -112,7 +112,8 @@ namespace Android.Views
 
         public Context Context { get; }
         public int Id { get; set; } = -1;
-        public object Tag { get; set; }
+        private object _Tag;
+        public object Tag { get => Liberado ? throw new System.ObjectDisposedException(GetType().Name) : _Tag; set => _Tag = value; }
         public ViewStates Visibility { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Clickable { get; set; }
@@ -146,6 +147,10 @@ namespace Android.Views
         public void SetBackgroundResource(int resid)
         {
             Fondo = resid;
+        }
+
+        public void SetBackgroundColor(Graphics.Color color)
+        {
         }
 
         public void SetPadding(int left, int top, int right, int bottom)

@@ -9,6 +9,7 @@ namespace NovaSmartPhone.Tests;
 public class NucleoTests
 {
     private static readonly Guid AprenderAConducir = new("c0000000-0000-0000-0000-000000000001");
+    private static readonly Guid PreguntasOficiales = new("c0000000-0000-0000-0000-000000000002");
     private static readonly Guid Test1 = new("e0000000-0000-0000-0000-000000000001");
 
     private static NucleoNova Nucleo(MemoriaStorage Storage = null)
@@ -65,7 +66,10 @@ public class NucleoTests
         Assert.Null(n.mDatosLogin);
 
         l.Password = "1234";
+        int Avisos = 0;
+        l.DatosCargados += (o, e) => Interlocked.Increment(ref Avisos);
         Esperar(h => l.DatosCargados += h, l.CargaDatos);
+        Assert.False(SpinWait.SpinUntil(() => Avisos > 1, 500));
         Assert.Equal("centro", n.BBDD);
         Assert.Equal("2", n.VerPerson);
         Assert.True(Storage.FileExists("logo_autoescuela.png"));
@@ -92,6 +96,11 @@ public class NucleoTests
         Idiomas mIdiomas = new Idiomas(n) { GeneraExcepcion = false };
         Esperar(h => mIdiomas.DatosCargados += h, mIdiomas.CargaDatos);
         Assert.Equal(new[] { "Español", "English" }, mIdiomas.Resultado.Select(i => i.Nombre));
+        // Loaded again, the one reply is told once.
+        int Avisos = 0;
+        mIdiomas.DatosCargados += (o, e) => Interlocked.Increment(ref Avisos);
+        Esperar(h => mIdiomas.DatosCargados += h, mIdiomas.CargaDatos);
+        Assert.False(SpinWait.SpinUntil(() => Avisos > 1, 500));
     }
 
     [Fact]
@@ -165,6 +174,39 @@ public class NucleoTests
     }
 
     [Fact]
+    public void UnaColeccionQueFallaInterrumpeLaDescargaYLaSiguienteEmpiezaDeNuevo()
+    {
+        using ServicioPrueba s = new();
+        MemoriaStorage Storage = new();
+        NucleoNova n = Nucleo(Storage);
+        List<string> Mensajes = new();
+        n.DescargaTest.EventoProgreso += (o, e) =>
+        {
+            lock (Mensajes)
+                if (n.DescargaTest.MensajeUsuario != "")
+                    Mensajes.Add(n.DescargaTest.MensajeUsuario);
+        };
+        // Aprender a conducir can't be saved, and Preguntas oficiales answers after that.
+        Storage.AlEscribir = Fichero =>
+        {
+            if (Fichero == Comun.GuidToFileName(AprenderAConducir))
+                throw new IOException("No queda espacio");
+            if (Fichero == Comun.GuidToFileName(PreguntasOficiales))
+                SpinWait.SpinUntil(() => Mensajes.Count > 0, 20000);
+        };
+        n.DescargaTest.Descarga();
+        Assert.True(SpinWait.SpinUntil(() => Mensajes.Count == 2, 20000));
+        Assert.Equal(new[] { "Descarga interrumpida", "Descarga interrumpida" }, Mensajes);
+        Assert.False(Storage.Read("Prueba1", false));
+
+        Storage.AlEscribir = null;
+        n.DescargaTest.Descarga();
+        Assert.True(SpinWait.SpinUntil(() => Mensajes.Count == 3, 20000));
+        Assert.Equal("La descarga se completó con éxito", Mensajes[2]);
+        Assert.True(Storage.Read("Prueba1", false));
+    }
+
+    [Fact]
     public void LaColaGuardaCadaResultadoYSeVaciaAlEnviarlos()
     {
         using ServicioPrueba s = new();
@@ -184,9 +226,25 @@ public class NucleoTests
         Assert.True(Storage.FileExists(Cola[0]) && Storage.FileExists(Cola[1]));
 
         n.OnLine = true;
+        // Finished while the service is down, the result is queued once its retry fails too.
+        s.Parar();
+        t.TestFinalizado(new bool[4]);
+        Assert.True(SpinWait.SpinUntil(() => Storage.Read("TestFinalizadoPendientes", "").Split('|').Length == 4, 20000));
+        s.Arrancar();
+
+        // Before the start call has answered, the queue is left as it is.
+        long Diferencia = BaseWS.DiferenciaHora;
+        BaseWS.DiferenciaHora = long.MaxValue;
+        n.TestFinalizadosPendientes();
+        Assert.Equal(4, Storage.Read("TestFinalizadoPendientes", "").Split('|').Length);
+        BaseWS.DiferenciaHora = Diferencia;
+
+        int Avisos = 0;
+        n.DatosCargados += (o, e) => Interlocked.Increment(ref Avisos);
         n.TestFinalizadosPendientes();
         Assert.True(SpinWait.SpinUntil(() => Storage.Read("TestFinalizadoPendientes", "x") == "", 20000));
         Assert.False(Storage.FileExists(Cola[0]) || Storage.FileExists(Cola[1]));
-        Assert.Equal(3, s.Datos.Registro.Resultados.Count);
+        Assert.Equal(4, s.Datos.Registro.Resultados.Count);
+        Assert.False(SpinWait.SpinUntil(() => Avisos > 3, 500));
     }
 }

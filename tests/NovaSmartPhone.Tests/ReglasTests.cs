@@ -35,6 +35,14 @@ public class ReglasTests
     }
 
     [Fact]
+    public void ElEnlaceSeSeparaDelTextoEnSuPrimerHttp()
+    {
+        Assert.Equal(new[] { "", "https://a.example" }, NucleoNovaSmartPhone.Utils.Literales.TextoMasLink("https://a.example"));
+        Assert.Equal(new[] { "Ver ", "http://a.example y http://b.example" }, NucleoNovaSmartPhone.Utils.Literales.TextoMasLink("Ver http://a.example y http://b.example"));
+        Assert.Equal(new[] { "Sin enlace" }, NucleoNovaSmartPhone.Utils.Literales.TextoMasLink("Sin enlace"));
+    }
+
+    [Fact]
     public void CadaModoMuestraYBloqueaLosBotonesASuManera()
     {
         Test t = new Test(null, TipoSelector.Coleccion) { ModoTest = ModoTest.Ayuda };

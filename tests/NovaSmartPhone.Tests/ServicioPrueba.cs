@@ -75,6 +75,10 @@ public class MemoriaStorage : INucleoStorage
 {
     private readonly ConcurrentDictionary<string, object> Valores = new();
     public readonly ConcurrentDictionary<string, byte[]> Ficheros = new();
+    /// <summary>
+    /// Runs before each file is written, to fail or hold that write.
+    /// </summary>
+    public Action<string> AlEscribir;
 
     public void Write(string Clave, int Valor) => Valores[Clave] = Valor;
     public int Read(string Clave, int Defecto) => Valores.TryGetValue(Clave, out object v) ? (int)v : Defecto;
@@ -82,7 +86,11 @@ public class MemoriaStorage : INucleoStorage
     public string Read(string Clave, string Defecto) => Valores.TryGetValue(Clave, out object v) ? (string)v : Defecto;
     public void Write(string Clave, bool Valor) => Valores[Clave] = Valor;
     public bool Read(string Clave, bool Defecto) => Valores.TryGetValue(Clave, out object v) ? (bool)v : Defecto;
-    public Stream WriteStream(string Fichero) => new Escritura(this, Fichero);
+    public Stream WriteStream(string Fichero)
+    {
+        AlEscribir?.Invoke(Fichero);
+        return new Escritura(this, Fichero);
+    }
     public Stream ReadStream(string Fichero) => new MemoryStream(Ficheros[Fichero]);
     public bool FileExists(string Fichero) => Ficheros.ContainsKey(Fichero);
     public bool DeleteFile(string Fichero) => Ficheros.TryRemove(Fichero, out _);

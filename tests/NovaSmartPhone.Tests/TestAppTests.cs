@@ -73,6 +73,11 @@ public class TestAppTests
         App.Esperar("fila 0: [Image] ImageView {selector_icon_selecionado} | [Mail] TextView \"Español\"", "fila 1: [Image] ImageView | [Mail] TextView \"English\"");
         App.Orden("row 1");
         App.Esperar("[lbPrueba] TextView \"Licence B\"");
+        // A quick second tap, before the list has closed, picks the same.
+        App.Orden("tap BtnIdioma");
+        App.Esperar("fila 1: [Image] ImageView {selector_icon_selecionado} | [Mail] TextView \"English\"");
+        App.Orden("row 0\nrow 0");
+        App.Esperar("[lbPrueba] TextView \"Permiso B\"");
     }
 
     [Fact]

@@ -107,9 +107,9 @@ class AnadirIU
 		MyTextView.LayoutParameters = View1;
 		MyTextView.Gravity = GravityFlags.CenterVertical;
 		MyTextView.SetMinHeight(DpToPx(40));
-		MyTextView.SetBackgroundResource(Color.Red);
+		MyTextView.SetBackgroundColor(Color.Red);
 		MyTextView.SetTextColor(Color.White);
-		MyTextView.SetTextSize(ComplexUnitType.Px, FormMain.CurrentNucleoNova.ValorTamanoText / 0f);
+		MyTextView.SetTextSize(ComplexUnitType.Px, FormMain.CurrentNucleoNova.ValorTamanoText / 10f);
 		MyTextView.Typeface = Typeface.SansSerif;
 
 

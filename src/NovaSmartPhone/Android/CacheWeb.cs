@@ -117,8 +117,9 @@ public class CacheWeb
                     return true;
                 }
 
-                // Acepta si el certificado es del servidor de imágenes
-                if (cert != null && cert.Subject.Contains("imagenes.example"))
+                // Acepta el certificado válido del servidor de imágenes aunque no lleve el nombre del host
+                if (cert != null && errors == System.Net.Security.SslPolicyErrors.RemoteCertificateNameMismatch
+                    && cert.GetNameInfo(X509NameType.DnsName, false) == "imagenes.example")
                 {
                     return true;
                 }

@@ -249,7 +249,6 @@ namespace NovaSmartPhone.Android
         {
             CurrentNucleoNova.DescargaTest.EventoProgreso -= EventoProgreso;
             CurrentNucleoNova.DescargaTest.EventoProgreso += EventoProgreso;
-            CurrentNucleoNova.DescargaTest.Cancelar = false;
             CurrentNucleoNova.DescargaTest.Descarga();
         }
 

@@ -179,9 +179,6 @@ namespace NovaSmartPhone.Android
                 btnNumber.Tag = i+1;
                 btnNumber.Click += MyBoton_Click;
                 btlRow.AddView(btnNumber, p);
-                // Only the managed wrapper is released. The Java view stays in the row, and click
-                // events still reach MyBoton_Click with a new wrapper as sender.
-                btnNumber.Dispose();
             }
 
             // This adds the last, possibly partial row. With nPreguntas 0, btlRow is still null

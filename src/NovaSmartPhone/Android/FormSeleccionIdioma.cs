@@ -19,7 +19,7 @@ namespace NovaSmartPhone.Android
         private CustomListAdapter listAdapter;
         /// <summary>
         /// This is static so the nested adapter can read Resultado. It is set to null after a pick,
-        /// so the adapter must not be used after Finish.
+        /// so the rows and the taps read the list the adapter keeps.
         /// </summary>
         private static NucleoNovaSmartPhone.Idiomas NucleoIdiomas;
         #endregion
@@ -68,9 +68,7 @@ namespace NovaSmartPhone.Android
         void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             var mail = listAdapter.GetItemAtPosition(e.Position);
-            // The index into Resultado matches the list position, because the adapter uses that
-            // same list unchanged.
-            FormMain.CurrentNucleoNova.idIdioma = FormSeleccionIdioma.NucleoIdiomas.Resultado[e.Position].idIdioma;
+            FormMain.CurrentNucleoNova.idIdioma = mail.idIdioma;
             NucleoIdiomas = null;
             Finish();
         }
@@ -122,7 +120,7 @@ namespace NovaSmartPhone.Android
                 View view = (View)context.LayoutInflater.Inflate(Resource.Layout.custom_menu_item, parent, false) as LinearLayout;
                 TextView textView = view.FindViewById(Resource.Id.Mail) as TextView;
                 ImageView iconImageView = view.FindViewById(Resource.Id.Image) as ImageView;
-                if (FormSeleccionIdioma.NucleoIdiomas.Resultado[position].idIdioma == FormMain.CurrentNucleoNova.idIdioma)
+                if (item.idIdioma == FormMain.CurrentNucleoNova.idIdioma)
                 {
                     iconImageView.SetBackgroundResource(Resource.Drawable.selector_icon_selecionado);
                     iconImageView.SetPadding(NovaActivity.CurrentActivity.PxToSp(8), NovaActivity.CurrentActivity.PxToSp(8), NovaActivity.CurrentActivity.PxToSp(8), NovaActivity.CurrentActivity.PxToSp(8));

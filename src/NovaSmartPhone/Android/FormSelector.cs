@@ -132,10 +132,9 @@ namespace NovaSmartPhone.Android
             {
                 ItemSeleccion item = items[position];
 
-                // convertView is reused here. A recycled row keeps grey text from a disabled item,
-                // because enabled items never reset the colour.
-                View view = (View)(convertView ??
-                    context.LayoutInflater.Inflate(Resource.Layout.custom_selector_item, parent, false)) as LinearLayout;
+                // convertView is ignored and a fresh row is inflated each time, so the grey text of a
+                // disabled item never carries over to a recycled row.
+                View view = (View)context.LayoutInflater.Inflate(Resource.Layout.custom_selector_item, parent, false) as LinearLayout;
                 TextView textView = view.FindViewById(Resource.Id.Mail) as TextView;
                 textView.Text = item.Nombre;
                 if (!item.Enabled)

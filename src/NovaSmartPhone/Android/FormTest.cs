@@ -168,8 +168,8 @@ namespace NovaSmartPhone.Android
 
             base.OnResume();
             // Questions stay empty until loading finishes, so the clock does not restart before
-            // the first question is shown.
-            if ((CurrentTest.Preguntas.Count > 0) && (this.TimerReloj != null))
+            // the first question is shown, nor once the test is finished and only reviewed.
+            if ((CurrentTest.Preguntas.Count > 0) && (this.TimerReloj != null) && (CurrentTest.ModoTest != ModoTest.Repaso))
             {
                 this.TimerReloj.Change(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
             }

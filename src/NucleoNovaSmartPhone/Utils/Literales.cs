@@ -55,11 +55,11 @@ namespace NucleoNovaSmartPhone.Utils
 
         public static string[] TextoMasLink(string Entrada)
         {
-            string[] Salida = Entrada.Split(new string[] { "http" }, StringSplitOptions.RemoveEmptyEntries);
-            // Throws when the input has no "http" after some leading text, since Salida then has
-            // fewer than two entries; with more than one link only the second part gets the prefix
-            // back.
-            Salida[1] = "http" + Salida[1];
+            // Splits at the first "http" only: the text before it, then the link and all after it.
+            // With no link there is only the text.
+            string[] Salida = Entrada.Split(new string[] { "http" }, 2, StringSplitOptions.None);
+            if (Salida.Length > 1)
+                Salida[1] = "http" + Salida[1];
 
             return Salida;
         }
