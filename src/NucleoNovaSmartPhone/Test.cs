@@ -600,11 +600,13 @@ namespace NucleoNovaSmartPhone
 					// eliminamos el fichero
 					NucleoNova.NucleoStorage.DeleteFile(TestFinalizadoFichero);
 					
-					// y del listado
+					// y del listado; the replies to several resends come together, so one at a time
+					lock (NucleoNova.NucleoStorage) {
 					string TestFinalizadoPendientes = NucleoNova.NucleoStorage.Read("TestFinalizadoPendientes", string.Empty);
 					// List entries end in "|", so the separator is removed too.
 					TestFinalizadoPendientes = TestFinalizadoPendientes.Replace(TestFinalizadoFichero + "|", "");
 					NucleoNova.NucleoStorage.Write("TestFinalizadoPendientes", TestFinalizadoPendientes);
+					}
 				}
 
 				// Restores the single retry for the next send.
