@@ -31,7 +31,7 @@ namespace NucleoNovaSmartPhone
             SelectoresIdiomasAsync(NucleoNova.idAlumno, NucleoNova.SelectedItem.Id, NucleoNova.BBDD);
         }
 
-        private void MyWS_SelectoresIdiomasCompleted(object server, SelectoresIdiomasCompletedEventArgs e)
+        private void MyWS_SelectoresIdiomasCompleted(object sender, SelectoresIdiomasCompletedEventArgs e)
         {
             if (TratamientoExcepcion(e.Error, null))
             {

@@ -45,7 +45,7 @@ namespace NucleoNovaSmartPhone
         /// Errors are not stored here. Listeners only learn that the call finished, and whatever
         /// TratamientoExcepcion records is the only trace of a failure.
         /// </summary>
-        private void MyWS_CambiaContraCompleted(Object server, CambiaContraCompletedEventArgs e)
+        private void MyWS_CambiaContraCompleted(Object sender, CambiaContraCompletedEventArgs e)
         {
             TratamientoExcepcion(e.Error, null);
 

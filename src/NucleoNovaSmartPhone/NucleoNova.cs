@@ -461,7 +461,7 @@ namespace NucleoNovaSmartPhone
         /// e is null when InicioV2 was skipped; that path skips the error check and goes straight
         /// on to NucleoNovaV2.
         /// </summary>
-        private void MyWS_InicioV2Completed(object server, InicioV2CompletedEventArgs e)
+        private void MyWS_InicioV2Completed(object sender, InicioV2CompletedEventArgs e)
         {
             TimerTimeOut?.Dispose();
             TimerTimeOut = null;
@@ -788,16 +788,15 @@ namespace NucleoNovaSmartPhone
                 if (NucleoNova.Items.Count == 0)
                     return s.ToString();
 
-                // Despite its name, Ninguna is set true once any downloaded test is found.
-                bool Ninguna = false;
+                bool Alguna = false;
                 foreach (ItemPrueba i in NucleoNova.Items)
                 {
                     if (NucleoNova.NucleoStorage.Read("Prueba" + i.Id.ToString(), false))
                     {   s.Append("<br>&nbsp;&nbsp;&nbsp;&nbsp;" + i.Nombre);
-                        Ninguna = true;
+                        Alguna = true;
                     }
                 }
-                if (Ninguna == false)
+                if (Alguna == false)
                     s.Append("<br>&nbsp;&nbsp;&nbsp;&nbsp;Ninguna");
                 return s.ToString();
             }

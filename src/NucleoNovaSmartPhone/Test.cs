@@ -568,7 +568,7 @@ namespace NucleoNovaSmartPhone
         /// Communication errors get one retry (ReintentosTestFinalizado starts at 1), then the
         /// result is queued (a queued one stays queued); any other error goes to TratamientoExcepcion.
         /// </summary>
-        private void MyWS_TestFinalizadoCompleted(object server, TestFinalizadoV2CompletedEventArgs e)
+        private void MyWS_TestFinalizadoCompleted(object sender, TestFinalizadoV2CompletedEventArgs e)
         {
 			if (e.Error != null)
 			{
