@@ -188,9 +188,7 @@ namespace NucleoNovaSmartPhone
 
             if (!LeerStorage || (TipoSelector != TipoSelector.Coleccion && TipoSelector != TipoSelector.TestColeccion)) return false;
 
-            Boolean Resultado;
-
-            if ((Boolean)NucleoNova.NucleoStorage.FileExists(Comun.GuidToFileName(Id)))
+            if (NucleoNova.NucleoStorage.FileExists(Comun.GuidToFileName(Id)))
             {
                 try
                 {
@@ -198,16 +196,14 @@ namespace NucleoNovaSmartPhone
                     // An exception raised by the handler or by a listener is caught below too,
                     // which then falls back to the service after listeners may already have run.
                     MyWS_SelectoresCompleted(this, new SelectoresV2CompletedEventArgs(mContenedorSelector, null));
-                    Resultado= true;
+                    return true;
                 }
-                catch { Resultado = false; }
+                catch { return false; }
             }
             else
             {
                 return false;
             }
-
-            return Resultado;
         }
     }
 

@@ -85,11 +85,9 @@ namespace NucleoNovaSmartPhone
 			{
 				// Weighted sum, e.g. 27 right at 1, 3 wrong at -1 and 0 blank give 24; the weights
 				// come from the service, so the result can be negative.
-				return (((0
-									+(Acertadas * PuntuacionAcertadas) 
-									+(Falladas * PuntuacionFalladas) 
-									+(NoContestadas * PuntuacionNoContestadas)
-							)));
+				return (Acertadas * PuntuacionAcertadas)
+					+ (Falladas * PuntuacionFalladas)
+					+ (NoContestadas * PuntuacionNoContestadas);
 			}
 		}
 

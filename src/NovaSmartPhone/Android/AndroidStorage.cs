@@ -57,14 +57,12 @@ public class AndroidStorage : INucleoStorage
 	{
 		DeleteFile(Fichero);
 		
-		var iso = new IsolatedStorageFileStream(Fichero, FileMode.Create, IsolatedStorageFile.GetUserStoreForApplication());
-		return iso;
+		return new IsolatedStorageFileStream(Fichero, FileMode.Create, IsolatedStorageFile.GetUserStoreForApplication());
 	}
 
 	public Stream ReadStream(string Fichero)
 	{
-		var iso = new IsolatedStorageFileStream(Fichero, FileMode.Open, IsolatedStorageFile.GetUserStoreForApplication());
-		return iso;
+		return new IsolatedStorageFileStream(Fichero, FileMode.Open, IsolatedStorageFile.GetUserStoreForApplication());
 	}
 
 	public bool FileExists(string Fichero)

@@ -122,7 +122,7 @@ namespace NovaSmartPhone.Android
                 ((TextView)FindViewById(Resource.Id.ResponseA)).Text = FormTest.CurrentTest.Acertadas.ToString();
                 ((TextView)FindViewById(Resource.Id.ResponseF)).Text = FormTest.CurrentTest.Falladas.ToString();
                 ((TextView)FindViewById(Resource.Id.ResponseNC)).Text = FormTest.CurrentTest.NoContestadas.ToString();
-                ((TextView)FindViewById(Resource.Id.ResponseSecs)).Text = FormTest.CurrentTest.TiempoEmpleado.ToString();
+                ((TextView)FindViewById(Resource.Id.ResponseSecs)).Text = FormTest.CurrentTest.TiempoEmpleado;
                 ((TextView)FindViewById(Resource.Id.ResponseMPTotal)).Text = FormTest.CurrentTest.PuntuacionAprobar.ToString();
                 ((TextView)FindViewById(Resource.Id.ResponseMP)).Text = FormTest.CurrentTest.PuntuacionConseguida.ToString();
 

@@ -117,7 +117,7 @@ namespace NovaSmartPhone.Android
 
                 // convertView is ignored and a fresh row is inflated each time. Because of that,
                 // the selected-icon styling never carries over to the wrong row.
-                View view = (View)context.LayoutInflater.Inflate(Resource.Layout.custom_menu_item, parent, false) as LinearLayout;
+                View view = context.LayoutInflater.Inflate(Resource.Layout.custom_menu_item, parent, false) as LinearLayout;
                 TextView textView = view.FindViewById(Resource.Id.Mail) as TextView;
                 ImageView iconImageView = view.FindViewById(Resource.Id.Image) as ImageView;
                 if (item.idIdioma == FormMain.CurrentNucleoNova.idIdioma)

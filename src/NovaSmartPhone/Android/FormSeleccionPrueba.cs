@@ -100,7 +100,7 @@ namespace NovaSmartPhone.Android
             {
                 ItemPrueba item = items[position];
 
-                View view = (View)context.LayoutInflater.Inflate(Resource.Layout.custom_menu_item, parent, false) as LinearLayout;
+                View view = context.LayoutInflater.Inflate(Resource.Layout.custom_menu_item, parent, false) as LinearLayout;
                 TextView textView = view.FindViewById(Resource.Id.Mail) as TextView;
                 ImageView iconImageView = view.FindViewById(Resource.Id.Image) as ImageView;
                 if (FormMain.CurrentNucleoNova.SelectedIndex == position)

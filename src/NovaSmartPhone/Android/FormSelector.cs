@@ -134,7 +134,7 @@ namespace NovaSmartPhone.Android
 
                 // convertView is ignored and a fresh row is inflated each time, so the grey text of a
                 // disabled item never carries over to a recycled row.
-                View view = (View)context.LayoutInflater.Inflate(Resource.Layout.custom_selector_item, parent, false) as LinearLayout;
+                View view = context.LayoutInflater.Inflate(Resource.Layout.custom_selector_item, parent, false) as LinearLayout;
                 TextView textView = view.FindViewById(Resource.Id.Mail) as TextView;
                 textView.Text = item.Nombre;
                 if (!item.Enabled)

@@ -122,7 +122,7 @@ namespace NovaSmartPhone.Android
 
                 // A new row is inflated each time, so an untaken item never shows a recycled pass
                 // or fail icon.
-                View view = (View)context.LayoutInflater.Inflate(Resource.Layout.custom_subselector_item, parent, false) as LinearLayout;
+                View view = context.LayoutInflater.Inflate(Resource.Layout.custom_subselector_item, parent, false) as LinearLayout;
                 TextView textView = view.FindViewById(Resource.Id.Mail) as TextView;
                 TextView textSubView = view.FindViewById(Resource.Id.SubMail) as TextView;
                 ImageView iconImageView = view.FindViewById(Resource.Id.Image) as ImageView;

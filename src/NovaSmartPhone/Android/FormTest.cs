@@ -483,8 +483,6 @@ namespace NovaSmartPhone.Android
 
         bool GestureDetector.IOnGestureListener.OnFling(MotionEvent e1, MotionEvent e2,float velocityX, float velocityY)
         {
-            bool result = false;
-
             try
             {
                 float diffY = e2.GetY() - e1.GetY();
@@ -516,7 +514,7 @@ namespace NovaSmartPhone.Android
             }
 
 
-            return result;
+            return false;
         }
 
         void GestureDetector.IOnGestureListener.OnLongPress(MotionEvent e)
