@@ -261,9 +261,8 @@ namespace NovaSmartPhone.Android
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
-            // -1 is Result.Ok. The summary returns either a question to jump to or a request to
-            // close.
-            if ((requestCode == Resource.Layout.Resumen) && ((int)resultCode == -1))
+            // The summary returns either a question to jump to or a request to close.
+            if ((requestCode == Resource.Layout.Resumen) && (resultCode == Result.Ok))
             {
                 if (!data.GetBooleanExtra("Finalizado", false))
                 {
