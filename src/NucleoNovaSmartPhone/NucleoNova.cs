@@ -586,8 +586,8 @@ namespace NucleoNovaSmartPhone
                 // the new list.
                 for (int i = 0; i < Items.Count; i++)
                 {   if (Items[i].Id == selectedID)
-                {   _SelectedIndex = i;
-                }
+                    {   _SelectedIndex = i;
+                    }
                 }
                 ReCheckItem();
                 _TextoLicencia = o.TextoLicencia;

@@ -414,7 +414,8 @@ namespace NucleoNovaSmartPhone
 				tVuelta.Add(PreguntaVuelta);
 			}
 			ContenedorTestFinalizado.Preguntas = tVuelta.ToArray();
-			ContenedorTestFinalizado.TipoTest = TipoTest;        }
+			ContenedorTestFinalizado.TipoTest = TipoTest;
+		}
 
         public bool ResultadoCompartirCargado_Asignado
         {

@@ -451,20 +451,20 @@ namespace NovaSmartPhone.Android
         }
 
         private void TimerReloj_Tick(Object state)
- {
+        {
 
-     // Runs on a thread-pool thread. For example 125 seconds gives "02:05", and from 100 minutes
-     // up the minutes show three digits.
-     SegTracurridos++;
-     int MinTrans = SegTracurridos / 60;
-     int SegTrans = SegTracurridos - (MinTrans * 60);
-     string MinSeg = (MinTrans.ToString().PadLeft(2, '0') + ":" + SegTrans.ToString().PadLeft(2, '0'));
-     // The label may only be changed on the UI thread.
-     this.RunOnUiThread(() =>
-     {
-         this.Tiempo.Text = MinSeg;
-     });
- }
+            // Runs on a thread-pool thread. For example 125 seconds gives "02:05", and from 100 minutes
+            // up the minutes show three digits.
+            SegTracurridos++;
+            int MinTrans = SegTracurridos / 60;
+            int SegTrans = SegTracurridos - (MinTrans * 60);
+            string MinSeg = (MinTrans.ToString().PadLeft(2, '0') + ":" + SegTrans.ToString().PadLeft(2, '0'));
+            // The label may only be changed on the UI thread.
+            this.RunOnUiThread(() =>
+            {
+                this.Tiempo.Text = MinSeg;
+            });
+        }
 
         private void EstadoBotonAyuda()
         {
