@@ -317,8 +317,6 @@ namespace NucleoNovaSmartPhone
         {
             try
             {
-                // Call the actual WCF service method asynchronously and wait for,
-                // the result. Since Task<TResult> inherits from Task, it can be awaited
                 ContenedorTest ContenedorTest = await this.CurrentWS.TestV2Async(Id, TipoTest, FotoData, BBDD, idAlumno);
                 if (this.TestV2Completed != null)
                 {
@@ -327,7 +325,6 @@ namespace NucleoNovaSmartPhone
             }
             catch (Exception ex)
             {
-                // In case of error, return the result with the exception and let the caller handle it
                 if (this.TestV2Completed != null)
                 {
                     this.TestV2Completed(this, new TestV2CompletedEventArgs(null, ex));
@@ -473,8 +470,6 @@ namespace NucleoNovaSmartPhone
         {
             try
             {
-                // Call the actual WCF service method asynchronously and wait for,
-                // the result. Since Task<TResult> inherits from Task, it can be awaited
                 string Result = await this.CurrentWS.ResultadoCompartidoAsync(ContenedorTestFinalizado);
                 if (this.ResultadoCompartidoCompleted != null)
                 {
@@ -483,7 +478,6 @@ namespace NucleoNovaSmartPhone
             }
             catch (Exception ex)
             {
-                // In case of error, return the result with the exception and let the caller handle it
                 if (this.ResultadoCompartidoCompleted != null)
                 {
                     this.ResultadoCompartidoCompleted(this, new ResultadoCompartidoCompletedEventArgs(null, ex));
@@ -628,8 +622,6 @@ namespace NucleoNovaSmartPhone
         {
             try
             {
-                // Call the actual WCF service method asynchronously and wait for,
-                // the result. Since Task<TResult> inherits from Task, it can be awaited
                 int result = await this.CurrentWS.TestFinalizadoV2Async(ContenedorTestFinalizadoV2, BBDD, idAlumno);
 
                 if (this.TestFinalizadoV2Completed != null)
@@ -639,7 +631,6 @@ namespace NucleoNovaSmartPhone
             }
             catch (Exception ex)
             {
-                // In case of error, return the result with the exception and let the caller handle it
                 if (this.TestFinalizadoV2Completed != null)
                 {
                     // A failed resend keeps its file name, so it can be retried; only success deletes
